@@ -1,0 +1,125 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FlyBehav : MonoBehaviour
+{
+	private Vector3 displacement = new Vector3((float)50, (float)20, (float)50);
+
+	private float desplVel = 5;
+
+	private Vector3 pos0;
+
+	private float iniRndX;
+
+	private float iniRndY;
+
+	private float iniRndZ;
+
+	private bool audioOn;
+
+	private int audioSourceMax = 4;
+
+	private int audioSourceCurr = 0;
+
+	private float temp;
+
+	private float vida;
+
+	public virtual void Start()
+	{
+		// The nested range gives each axis its own noise offset between 0 and 499.
+		iniRndX = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 200), 500);
+		iniRndY = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 200), 500);
+		iniRndZ = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 200), 500);
+		desplVel *= UnityEngine.Random.Range(0.5f, (float)2);
+		temp = Time.time + 0.2f;
+		vida = Time.time + 0.1f;
+		pos0 = transform.localPosition;
+		transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, UnityEngine.Random.Range(1, 360), transform.localEulerAngles.z);
+	}
+
+	public virtual void Update()
+	{
+		// vida is set to 0 once the fly is destroyed, so this block runs only while it lives; it
+		// rises away after 3.5 seconds.
+		if (vida > 0)
+		{
+			if (Time.time - vida > 7)
+			{
+				vida = 0;
+				Destroy(gameObject);
+			}
+			if (Time.time - vida > 3.5f)
+			{
+				transform.position = new Vector3(transform.position.x, transform.position.y + 20 * Time.deltaTime, transform.position.z);
+			}
+		}
+		if (temp > 0 && Time.time - temp > 3.2f)
+		{
+			temp = 0;
+			transform.parent = null;
+		}
+		// Each fly decides on sound once, with a 1% chance per frame; audioOn stops later tries
+		// whether or not it plays.
+		if (!audioOn && UnityEngine.Random.value < 0.01f)
+		{
+			if (CheckAudioSourcesMax())
+			{
+				GetComponent<AudioSource>().Play();
+				audioOn = true;
+			}
+			else
+			{
+				GetComponent<AudioSource>().enabled = false;
+				audioOn = true;
+			}
+		}
+	}
+
+	public virtual void FixedUpdate()
+	{
+		UpdateDespl();
+	}
+
+	public virtual void UpdateDespl()
+	{
+		// Subtracting 0.46525 centres Perlin noise, which sits roughly between 0 and 1, near zero
+		// so the drift has no strong bias.
+		float x = (Mathf.PerlinNoise(Time.time * desplVel + iniRndX, iniRndX) - 0.46525f) * displacement.x;
+		float y = (Mathf.PerlinNoise(iniRndY, iniRndY + Time.time * desplVel) - 0.46525f) * displacement.y;
+		float z = (Mathf.PerlinNoise(iniRndZ, iniRndZ + Time.time * desplVel) - 0.46525f) * displacement.z;
+		Vector3 vector = new Vector3(x, y, z);
+		Quaternion quaternion = Quaternion.LookRotation(vector, Vector3.up);
+		quaternion.eulerAngles = new Vector3(270, quaternion.eulerAngles.y, quaternion.eulerAngles.z);
+		quaternion.eulerAngles = new Vector3(quaternion.eulerAngles.x, quaternion.eulerAngles.y, 0);
+		quaternion.eulerAngles = new Vector3(quaternion.eulerAngles.x, quaternion.eulerAngles.y + 90, quaternion.eulerAngles.z);
+		GetComponent<Rigidbody>().AddForce(vector);
+		transform.rotation = Quaternion.Lerp(transform.rotation, quaternion, 0.99f);
+		// Beyond the displacement box, a spring force twice the offset pulls the fly back toward
+		// its start.
+		if ((transform.localPosition - pos0).sqrMagnitude > displacement.sqrMagnitude)
+		{
+			GetComponent<Rigidbody>().AddForce((pos0 - transform.localPosition) * (float)2);
+		}
+	}
+
+	public virtual bool CheckAudioSourcesMax()
+	{
+		int num = 0;
+		// Every call bumps the counter on every fly, so the largest count grows with each fly that
+		// asks; only the first few asks stay within audioSourceMax.
+		FlyBehav[] array = (FlyBehav[])FindObjectsOfType(typeof(FlyBehav));
+		foreach (FlyBehav ua in array)
+		{
+			num = Mathf.Max(ua.IncreaseAudioSourcesCurr(), num);
+		}
+		return num <= audioSourceMax;
+	}
+
+	public virtual int IncreaseAudioSourcesCurr()
+	{
+		audioSourceCurr++;
+		return audioSourceCurr;
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FlyWings : MonoBehaviour
+{
+	public Transform wings;
+
+	public float freq = 12;
+
+	private float upSize = 1;
+
+	private float downSize = -0.5f;
+
+	public virtual void Update()
+	{
+		float num = upSize - downSize;
+		// PingPong yields 0 to 1, so the wing z scale swings between -0.5 and 1, freq times per
+		// second.
+		float d = Mathf.PingPong(Time.time * freq, 1f) * num + downSize;
+		wings.localScale = new Vector3(wings.localScale.x, wings.localScale.y, d);
+	}
+}

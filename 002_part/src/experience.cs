@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class experience : MonoBehaviour
+{
+	private GameObject target;
+
+	public AudioClip Beep;
+
+	private bool Muerto;
+
+	public virtual void Start()
+	{
+		Muerto = false;
+		target = GameObject.Find("player");
+		// Launches upward at 30 with a random sideways push from -20 to 19 on x and z.
+		GetComponent<Rigidbody>().velocity = new Vector3((float)UnityEngine.Random.Range(-20, 20), (float)30, (float)UnityEngine.Random.Range(-20, 20));
+	}
+
+	public virtual void Update()
+	{
+		if (target != null)
+		{
+			Vector3 vector = target.transform.position - transform.position;
+			vector = vector.normalized;
+			GetComponent<Rigidbody>().AddForce(vector * 5000f * Time.deltaTime);
+		}
+		// Muerto makes sure points and the beep are given only once, even during the two seconds
+		// before destruction.
+		if (transform.position.y > 9 && !Muerto)
+		{
+			Muerto = true;
+			Destroy(gameObject, 2f);
+			GetComponent<AudioSource>().pitch = UnityEngine.Random.Range(0.9f, 1.2f);
+			GetComponent<AudioSource>().PlayOneShot(Beep);
+			GameObject.Find("GameManager").GetComponent("manager").SendMessage("RecibePuntos", 1);
+		}
+	}
+}
