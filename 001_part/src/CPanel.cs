@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CPanel : MonoBehaviour {
+
+	public void Muestra(bool ver){
+		gameObject.SetActive(ver);
+	}
+}
