@@ -107,22 +107,24 @@ public class manager : MonoBehaviour {
 			// level.
 			puntos += 30;
 			Puntos.text = puntos.ToString();
-			sVidas.text = Vidas.ToString();
 
-			// pts_vidas is only reset in Inicia and Start. Once the score passes 500, every later
-			// level-up clears the escape count and adds a life, up to 8.
+			// A life each 500 points: pts_vidas is the score at the last extra life. Passing the
+			// mark also clears the escape count; at most 8 lives.
 			if((puntos-pts_vidas)>500){
 				ContaEscapes=0;
 				if(Vidas<8)
 				{
 					Vidas++;
+					pts_vidas = puntos;
 				}
 			}
+			sVidas.text = Vidas.ToString();
 
 		}
 	}
 
 	public void OcultaHierba(){
+		Hierba.SetActive(false);
 	}
 
 	public void ApagaLuz(){
