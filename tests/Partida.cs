@@ -46,6 +46,8 @@ public abstract class Partida {
 		return UnityEngine.Object.FindObjectsOfType(tipo).Length;
 	}
 
+	protected static int Arañas => Cuantos(typeof(animaspider)) + Cuantos(typeof(spidergordo));
+
 	protected int Veces(string linea){
 		return consola.ToString().Split('\n').Count(l => l.TrimEnd() == linea);
 	}

@@ -16,7 +16,7 @@ public class Trabajos : Partida {
 		E("wait 0.2");
 		Assert.Equal(1, Veces("Ad: full screen"));
 		E("wait 5");
-		Assert.Equal(0, Cuantos(typeof(animaspider)) + Cuantos(typeof(spidergordo)) + Cuantos(typeof(animacorrupto)));
+		Assert.Equal(0, Arañas + Cuantos(typeof(animacorrupto)));
 	}
 
 	[Fact]
@@ -185,11 +185,11 @@ public class Trabajos : Partida {
 		Assert.False(Luz);
 		E("wait 5");
 		Assert.Equal(t, Time.time);
-		Assert.Equal(0, Cuantos(typeof(animaspider)) + Cuantos(typeof(spidergordo)));
+		Assert.Equal(0, Arañas);
 		E("press BtonPausa");
 		Assert.True(Luz);
 		E("wait 1.5");
-		Assert.NotEqual(0, Cuantos(typeof(animaspider)) + Cuantos(typeof(spidergordo)));
+		Assert.NotEqual(0, Arañas);
 		// A blackout from the white spider stays as it was, its 5 s held by the pause.
 		TocaUno(m.SpdBlanco);
 		E("press BtonPausa", "wait 6", "press BtonPausa");
@@ -204,7 +204,7 @@ public class Trabajos : Partida {
 		Assert.True(m.PanelGameover.activeSelf && m.pFondo.activeSelf);
 		Assert.Equal(2, Veces("Ad: full screen"));
 		E("wait 5");
-		Assert.Equal(0, Cuantos(typeof(animaspider)) + Cuantos(typeof(spidergordo)));
+		Assert.Equal(0, Arañas);
 		Assert.False(Motor.Salio);
 		E("back", "wait 1");
 		Assert.True(Motor.Salio);

@@ -114,10 +114,11 @@ public class Collider : Behaviour {
 	internal bool Corta(Ray ray, out float distancia) {
 		float entra = 0f, sale = float.MaxValue;
 		Vector3 a = Min, b = Max;
+		distancia = 0f;
 		for (int i = 0; i < 3; i++) {
 			float o = ray.origin[i], d = ray.direction[i];
 			if (d == 0f) {
-				if (o < a[i] || o > b[i]) entra = float.MaxValue;
+				if (o < a[i] || o > b[i]) return false;
 				continue;
 			}
 			float t1 = (a[i] - o) / d, t2 = (b[i] - o) / d;
