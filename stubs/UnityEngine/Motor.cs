@@ -16,6 +16,8 @@ public static class Motor {
 	static HashSet<(Collider, Collider)> contactos = new HashSet<(Collider, Collider)>();
 	internal static bool dedo, baja, sube;
 	internal static Vector3 posDedo;
+	/// <summary>Fingers put down while the first is held.</summary>
+	internal static List<Vector3> otros = new List<Vector3>();
 	internal static KeyCode? tecla;
 
 	/// <summary>Application.Quit was called.</summary>
@@ -32,6 +34,7 @@ public static class Motor {
 		Time.time = Time.deltaTime = Time.timeSinceLevelLoad = 0f;
 		Time.timeScale = 1f;
 		dedo = baja = sube = false;
+		otros.Clear();
 		tecla = null;
 		Salio = false;
 	}
@@ -39,7 +42,12 @@ public static class Motor {
 	/// <summary>An object kept out of the scene, only to be instantiated.</summary>
 	public static GameObject Prefab(string nombre) => new GameObject(nombre) { prefab = true };
 
+	/// <summary>A finger down; while one is held, a further finger.</summary>
 	public static void Toca(float x, float y) {
+		if (dedo) {
+			otros.Add(new Vector3(x, y, 0f));
+			return;
+		}
 		dedo = baja = true;
 		posDedo = new Vector3(x, y, 0f);
 	}
@@ -48,7 +56,7 @@ public static class Motor {
 	public static void Suelta() => sube = true;
 	public static void Suelta(KeyCode tecla) => Motor.tecla = tecla;
 
-	/// <summary>One frame of dt seconds: Start, FixedUpdate and physics, Update, coroutines, then destruction.</summary>
+	/// <summary>One frame of dt seconds: Awake and Start, FixedUpdate and physics, Update, coroutines, then destruction.</summary>
 	public static void Avanza(float dt) {
 		Time.deltaTime = dt * Time.timeScale;
 		Time.time += Time.deltaTime;
@@ -57,6 +65,7 @@ public static class Motor {
 		foreach (MonoBehaviour s in scripts) {
 			if (!s.iniciado && s.gameObject.EnEscena) {
 				s.iniciado = true;
+				Despierta(s);
 				Llama(s, "Start", null);
 			}
 		}
@@ -78,7 +87,10 @@ public static class Motor {
 		}
 		objetos.RemoveAll(g => g.destruido);
 		baja = false;
-		if (sube) dedo = sube = false;
+		if (sube) {
+			dedo = sube = false;
+			otros.Clear();
+		}
 		tecla = null;
 	}
 
@@ -119,6 +131,13 @@ public static class Motor {
 
 	internal static List<Component> Activos(Type tipo) => objetos.Where(g => g.EnEscena).SelectMany(g => g.componentes).Where(tipo.IsInstanceOfType).ToList();
 
+	/// <summary>Awake, once, before anything else that the script runs.</summary>
+	static void Despierta(MonoBehaviour s) {
+		if (s.despierto) return;
+		s.despierto = true;
+		Llama(s, "Awake", null);
+	}
+
 	internal static bool Llama(MonoBehaviour s, string metodo, object valor) {
 		MethodInfo m = s.GetType().GetMethod(metodo, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		if (m == null) return false;
@@ -146,6 +165,7 @@ public static class Motor {
 				}
 			}
 		}
+		foreach (MonoBehaviour s in mapa.Values.OfType<MonoBehaviour>().Where(s => s.gameObject.EnEscena).ToList()) Despierta(s);
 		return copia;
 	}
 
@@ -192,10 +212,10 @@ public struct Touch {
 	public Vector3 position;
 }
 
-/// <summary>As on a phone: the finger also drives the mouse.</summary>
+/// <summary>As on a phone: the first finger also drives the mouse.</summary>
 public static class Input {
-	public static int touchCount => Motor.dedo ? 1 : 0;
-	public static Touch[] touches => Motor.dedo ? new[] { new Touch { position = Motor.posDedo } } : new Touch[0];
+	public static int touchCount => touches.Length;
+	public static Touch[] touches => Motor.dedo ? Motor.otros.Prepend(Motor.posDedo).Select(p => new Touch { position = p }).ToArray() : new Touch[0];
 	public static Vector3 mousePosition => Motor.posDedo;
 	public static bool GetMouseButtonDown(int button) => Motor.baja;
 	public static bool GetMouseButtonUp(int button) => Motor.sube;

@@ -106,7 +106,7 @@ public class Behaviour : Component {
 }
 
 public class MonoBehaviour : Behaviour {
-	internal bool iniciado;
+	internal bool iniciado, despierto;
 
 	public void StartCoroutine(IEnumerator routine) => Motor.Sigue(this, routine);
 	public void StopCoroutine(IEnumerator routine) => Motor.corrutinas.RemoveAll(c => c.rutina == routine);
