@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -27,6 +28,13 @@ public class Trabajos : Partida {
 		Component[] gente = (Component[])UnityEngine.Object.FindObjectsOfType(typeof(animacorrupto));
 		Assert.Equal(3, gente.Length);
 		Assert.All(gente, g => Assert.True(g.transform.position.x < 17f));
+		// Spiders that go after a game over free their places: six games ended with one on the
+		// street still let the next game spawn.
+		for(int i=0;i<6;i++){
+			E("wait 3.5", "back", "wait 11.5", "press Restart");
+		}
+		E("wait 3.5");
+		Assert.NotEqual(0, Arañas);
 	}
 
 	[Fact]
@@ -81,6 +89,13 @@ public class Trabajos : Partida {
 		Assert.True(mancha.localScale.x > escala && mancha.position.x < x);
 		E("wait 4");
 		Assert.False(mancha);
+		// A second finger, put down while the first is held, crushes it too.
+		Pon(m.SpdGordo);
+		Motor.Toca(20f, 0f);
+		Motor.Avanza(Programa.Fotograma);
+		Motor.Toca(0f, 0f);
+		Motor.Avanza(Programa.Fotograma);
+		Assert.Equal("4", m.Puntos.text);
 	}
 
 	[Fact]
@@ -95,6 +110,14 @@ public class Trabajos : Partida {
 		Pon(m.SpdGordo, -29.9f);
 		E("wait 0.2");
 		Assert.Equal("2", m.sVidas.text);
+		// Crushed late in its 10 s, a spider does not escape as well when they run out.
+		E("back");
+		GameObject tarde = Pon(m.Spd1, 100f);
+		E("wait 8.5");
+		Vector3 p = tarde.transform.position;
+		int vibra = Veces("Vibrate");
+		E(FormattableString.Invariant($"tap {p.x} {p.z}"), "wait 2");
+		Assert.Equal(vibra, Veces("Vibrate"));
 	}
 
 	[Fact]
@@ -161,6 +184,16 @@ public class Trabajos : Partida {
 			Assert.Equal(v, m.sVidas.text);
 		}
 		Assert.Equal("6", m.sNivel.text);
+		// What comes now takes the level's speed, sent to it as soon as it is made.
+		GameObject persona = Pon(m.Hombre, 10f);
+		persona.SendMessage("Velocidad", 6);
+		E("wait 0.5");
+		Assert.True(persona.transform.position.x < 0f);
+		E("wait 5.6");
+		Transform araña = ((Component)UnityEngine.Object.FindObjectsOfType(typeof(animaspider))[0]).transform;
+		float x = araña.position.x;
+		E("wait 0.5");
+		Assert.True(x - araña.position.x > 10f);
 	}
 
 	[Fact]

@@ -29,8 +29,8 @@ public class animacorrupto : MonoBehaviour {
 		if(Muerta) return;
 		float niv = nivel;
 		speed = Random.Range(0.8f,1.4f) + niv/2f;
-		// Only zombies take the new level speed. For walk04, movement is halved while animation
-		// keeps the unhalved rate (speed / 2 × 2).
+		// All move at the new level speed; only zombies animate at it. For walk04, movement is
+		// halved while animation keeps the unhalved rate (speed / 2 × 2).
 		if(gameObject.tag == "zombie") {
 
 			if (anim.IsPlaying("walk04")) {
@@ -42,7 +42,7 @@ public class animacorrupto : MonoBehaviour {
 		}
 	}
 	
-	void Start () {
+	void Awake () {
 		speed = Random.Range(1f,1.3f);
 		transform.localScale *=Random.Range(0.9f,1.1f);
 		Muerta = false;

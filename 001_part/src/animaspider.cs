@@ -26,7 +26,7 @@ public class animaspider : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Levels below 1 keep the speed chosen in Start. For example, level 2 gives 1.8 to 2.4, and
+	/// Levels below 1 keep the speed chosen in Awake. For example, level 2 gives 1.8 to 2.4, and
 	/// animation plays at twice that.
 	/// </summary>
 	public void Velocidad(int nivel)
@@ -38,7 +38,7 @@ public class animaspider : MonoBehaviour {
 		AjustaVel(speed);
 	}
 
-	void Start () {
+	void Awake () {
 		speed = Random.Range(0.8f,1.5f);
 		transform.localScale *=Random.Range(0.9f,1.3f);
 		Muerta = false;
@@ -111,7 +111,7 @@ public class animaspider : MonoBehaviour {
 
 
 		// Crossing x = -30, or 10 seconds alive, counts as an escape and reports -1.
-		if((transform.position.x<-30 && !Muerta) || (Time.time - TiempoVida>10)) {
+		if((transform.position.x<-30 || Time.time - TiempoVida>10) && !Muerta) {
 				GameObject.Find("GameManager").GetComponent("manager").SendMessage("SpiderMuerto",-1);
 				Destroy(gameObject);
 				Muerta = true;

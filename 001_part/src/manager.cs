@@ -193,19 +193,19 @@ public class manager : MonoBehaviour {
 	}
 
 	public void SpiderMuerto(int pts){
-		if(Final)
-		{
-			return;
-		}
-
 		NumSpider--;
 		if(NumSpider < 0 )
 		{
 			NumSpider = 0;
 		}
+		if(Final)
+		{
+			return;
+		}
+
 		RecibePuntos(pts);
 		// Only kills made while a line is drawn feed the FinLinea combo.
-		if(dibujalineas.Dibujando){
+		if(dibujalineas.Dibujando && pts>0){
 			ContaMuertes++;
 		}
 	}

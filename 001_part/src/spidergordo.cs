@@ -35,8 +35,8 @@ public class spidergordo : MonoBehaviour {
 		mancha.transform.Translate(0,0.05f,0);
 		Vector3 scale=transform.localScale;
 		scale*=0.7f;
-		mancha.transform.localScale = scale;
 		scale.y=0.03f;
+		mancha.transform.localScale = scale;
 		Handheld.Vibrate();
 
 		if(Cartel){
@@ -82,11 +82,11 @@ public class spidergordo : MonoBehaviour {
 			Ray ray;
 			Touch touch;
 			
-			ray  = Camera.main.ScreenPointToRay (Input.mousePosition); 
-			bool rayhit = Physics.Raycast(ray,out hit,60);
 			for(int c=0;c<Input.touchCount;c++)
 			{
 				touch = Input.touches[c];
+				ray  = Camera.main.ScreenPointToRay (touch.position); 
+				bool rayhit = Physics.Raycast(ray,out hit,60);
 				if(rayhit && !Muerta && hit.transform){
 					if(hit.transform.gameObject == gameObject){
 						RecibeMuerte();
