@@ -1,10 +1,8 @@
-using System;
 using UnityEngine;
 
-[Serializable]
 public class FlyBehav : MonoBehaviour
 {
-	private Vector3 displacement = new Vector3((float)50, (float)20, (float)50);
+	private Vector3 displacement = new Vector3(50, 20, 50);
 
 	private float desplVel = 5;
 
@@ -26,20 +24,20 @@ public class FlyBehav : MonoBehaviour
 
 	private float vida;
 
-	public virtual void Start()
+	public void Start()
 	{
 		// The nested range gives each axis its own noise offset between 0 and 499.
-		iniRndX = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 200), 500);
-		iniRndY = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 200), 500);
-		iniRndZ = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 200), 500);
-		desplVel *= UnityEngine.Random.Range(0.5f, (float)2);
+		iniRndX = Random.Range(Random.Range(0, 200), 500);
+		iniRndY = Random.Range(Random.Range(0, 200), 500);
+		iniRndZ = Random.Range(Random.Range(0, 200), 500);
+		desplVel *= Random.Range(0.5f, 2f);
 		temp = Time.time + 0.2f;
 		vida = Time.time + 0.1f;
 		pos0 = transform.localPosition;
-		transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, UnityEngine.Random.Range(1, 360), transform.localEulerAngles.z);
+		transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, Random.Range(1, 360), transform.localEulerAngles.z);
 	}
 
-	public virtual void Update()
+	public void Update()
 	{
 		// vida is set to 0 once the fly is destroyed, so this block runs only while it lives; it
 		// rises away after 3.5 seconds.
@@ -62,7 +60,7 @@ public class FlyBehav : MonoBehaviour
 		}
 		// Each fly decides on sound once, with a 1% chance per frame; audioOn stops later tries
 		// whether or not it plays.
-		if (!audioOn && UnityEngine.Random.value < 0.01f)
+		if (!audioOn && Random.value < 0.01f)
 		{
 			if (CheckAudioSourcesMax())
 			{
@@ -77,12 +75,12 @@ public class FlyBehav : MonoBehaviour
 		}
 	}
 
-	public virtual void FixedUpdate()
+	public void FixedUpdate()
 	{
 		UpdateDespl();
 	}
 
-	public virtual void UpdateDespl()
+	public void UpdateDespl()
 	{
 		// Subtracting 0.46525 centres Perlin noise, which sits roughly between 0 and 1, near zero
 		// so the drift has no strong bias.
@@ -100,11 +98,11 @@ public class FlyBehav : MonoBehaviour
 		// its start.
 		if ((transform.localPosition - pos0).sqrMagnitude > displacement.sqrMagnitude)
 		{
-			GetComponent<Rigidbody>().AddForce((pos0 - transform.localPosition) * (float)2);
+			GetComponent<Rigidbody>().AddForce((pos0 - transform.localPosition) * 2f);
 		}
 	}
 
-	public virtual bool CheckAudioSourcesMax()
+	public bool CheckAudioSourcesMax()
 	{
 		int num = 0;
 		// Every call bumps the counter on every fly, so the largest count grows with each fly that
@@ -117,7 +115,7 @@ public class FlyBehav : MonoBehaviour
 		return num <= audioSourceMax;
 	}
 
-	public virtual int IncreaseAudioSourcesCurr()
+	public int IncreaseAudioSourcesCurr()
 	{
 		audioSourceCurr++;
 		return audioSourceCurr;

@@ -1,7 +1,5 @@
-using System;
 using UnityEngine;
 
-[Serializable]
 public class FlyWings : MonoBehaviour
 {
 	public Transform wings;
@@ -12,7 +10,7 @@ public class FlyWings : MonoBehaviour
 
 	private float downSize = -0.5f;
 
-	public virtual void Update()
+	public void Update()
 	{
 		float num = upSize - downSize;
 		// PingPong yields 0 to 1, so the wing z scale swings between -0.5 and 1, freq times per

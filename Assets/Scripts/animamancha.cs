@@ -1,7 +1,5 @@
-using System;
 using UnityEngine;
 
-[Serializable]
 public class animamancha : MonoBehaviour
 {
 	public Texture manchaimg;
@@ -18,16 +16,16 @@ public class animamancha : MonoBehaviour
 
 	private float factor = 2.5f;
 
-	public virtual void Start()
+	public void Start()
 	{
 		GetComponent<Renderer>().material.mainTexture = manchaimg;
 		GetComponent<AudioSource>().PlayOneShot(explodeSound);
 		scale = 1f;
-		factor = UnityEngine.Random.Range(2.3f, 3f);
+		factor = Random.Range(2.3f, 3f);
 		transform.position = new Vector3(transform.position.x, transform.position.y, 0f);
 	}
 
-	public virtual void Update()
+	public void Update()
 	{
 		// Grows by 4 units per second until it reaches the random target scale; once counter
 		// starts it never grows again.

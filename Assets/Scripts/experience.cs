@@ -1,7 +1,5 @@
-using System;
 using UnityEngine;
 
-[Serializable]
 public class experience : MonoBehaviour
 {
 	private GameObject target;
@@ -10,15 +8,15 @@ public class experience : MonoBehaviour
 
 	private bool Muerto;
 
-	public virtual void Start()
+	public void Start()
 	{
 		Muerto = false;
 		target = GameObject.Find("player");
 		// Launches upward at 30 with a random sideways push from -20 to 19 on x and z.
-		GetComponent<Rigidbody>().velocity = new Vector3((float)UnityEngine.Random.Range(-20, 20), (float)30, (float)UnityEngine.Random.Range(-20, 20));
+		GetComponent<Rigidbody>().velocity = new Vector3(Random.Range(-20, 20), 30, Random.Range(-20, 20));
 	}
 
-	public virtual void Update()
+	public void Update()
 	{
 		if (target != null)
 		{
@@ -32,7 +30,7 @@ public class experience : MonoBehaviour
 		{
 			Muerto = true;
 			Destroy(gameObject, 2f);
-			GetComponent<AudioSource>().pitch = UnityEngine.Random.Range(0.9f, 1.2f);
+			GetComponent<AudioSource>().pitch = Random.Range(0.9f, 1.2f);
 			GetComponent<AudioSource>().PlayOneShot(Beep);
 			GameObject.Find("GameManager").GetComponent("manager").SendMessage("RecibePuntos", 1);
 		}
