@@ -87,13 +87,13 @@ public class FlyBehav : MonoBehaviour
 		float x = (Mathf.PerlinNoise(Time.time * desplVel + iniRndX, iniRndX) - 0.46525f) * displacement.x;
 		float y = (Mathf.PerlinNoise(iniRndY, iniRndY + Time.time * desplVel) - 0.46525f) * displacement.y;
 		float z = (Mathf.PerlinNoise(iniRndZ, iniRndZ + Time.time * desplVel) - 0.46525f) * displacement.z;
-		Vector3 vector = new Vector3(x, y, z);
-		Quaternion quaternion = Quaternion.LookRotation(vector, Vector3.up);
-		quaternion.eulerAngles = new Vector3(270, quaternion.eulerAngles.y, quaternion.eulerAngles.z);
-		quaternion.eulerAngles = new Vector3(quaternion.eulerAngles.x, quaternion.eulerAngles.y, 0);
-		quaternion.eulerAngles = new Vector3(quaternion.eulerAngles.x, quaternion.eulerAngles.y + 90, quaternion.eulerAngles.z);
-		GetComponent<Rigidbody>().AddForce(vector);
-		transform.rotation = Quaternion.Lerp(transform.rotation, quaternion, 0.99f);
+		Vector3 drift = new Vector3(x, y, z);
+		Quaternion facing = Quaternion.LookRotation(drift, Vector3.up);
+		facing.eulerAngles = new Vector3(270, facing.eulerAngles.y, facing.eulerAngles.z);
+		facing.eulerAngles = new Vector3(facing.eulerAngles.x, facing.eulerAngles.y, 0);
+		facing.eulerAngles = new Vector3(facing.eulerAngles.x, facing.eulerAngles.y + 90, facing.eulerAngles.z);
+		GetComponent<Rigidbody>().AddForce(drift);
+		transform.rotation = Quaternion.Lerp(transform.rotation, facing, 0.99f);
 		// Beyond the displacement box, a spring force twice the offset pulls the fly back toward
 		// its start.
 		if ((transform.localPosition - pos0).sqrMagnitude > displacement.sqrMagnitude)
@@ -104,15 +104,15 @@ public class FlyBehav : MonoBehaviour
 
 	public bool CheckAudioSourcesMax()
 	{
-		int num = 0;
+		int highest = 0;
 		// Every call bumps the counter on every fly, so the largest count grows with each fly that
 		// asks; only the first few asks stay within audioSourceMax.
-		FlyBehav[] array = (FlyBehav[])FindObjectsOfType(typeof(FlyBehav));
-		foreach (FlyBehav ua in array)
+		FlyBehav[] flies = (FlyBehav[])FindObjectsOfType(typeof(FlyBehav));
+		foreach (FlyBehav fly in flies)
 		{
-			num = Mathf.Max(ua.IncreaseAudioSourcesCurr(), num);
+			highest = Mathf.Max(fly.IncreaseAudioSourcesCurr(), highest);
 		}
-		return num <= audioSourceMax;
+		return highest <= audioSourceMax;
 	}
 
 	public int IncreaseAudioSourcesCurr()

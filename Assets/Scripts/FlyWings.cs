@@ -12,10 +12,10 @@ public class FlyWings : MonoBehaviour
 
 	public void Update()
 	{
-		float num = upSize - downSize;
+		float span = upSize - downSize;
 		// PingPong yields 0 to 1, so the wing z scale swings between -0.5 and 1, freq times per
 		// second.
-		float d = Mathf.PingPong(Time.time * freq, 1f) * num + downSize;
-		wings.localScale = new Vector3(wings.localScale.x, wings.localScale.y, d);
+		float zScale = Mathf.PingPong(Time.time * freq, 1f) * span + downSize;
+		wings.localScale = new Vector3(wings.localScale.x, wings.localScale.y, zScale);
 	}
 }

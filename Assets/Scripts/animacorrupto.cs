@@ -143,11 +143,10 @@ public class animacorrupto : MonoBehaviour {
 			GetComponent<AudioSource>().PlayOneShot(Pisado);
 
 			GetComponent<CapsuleCollider>().enabled = false;
-			GameObject trails = (GameObject)Instantiate(Mancha,transform.position,transform.rotation);
-			trails.transform.Rotate(new Vector3(0,Random.Range(0f,180f),0));
-			trails.transform.Translate(0f,0.2f,0f);
+			GameObject mancha = (GameObject)Instantiate(Mancha,transform.position,transform.rotation);
+			mancha.transform.Rotate(new Vector3(0,Random.Range(0f,180f),0));
+			mancha.transform.Translate(0f,0.2f,0f);
 
-            Vector3 size = new Vector3(0.5f,1f,0.8f);
             if(Salpica!=null) Instantiate(Salpica,transform.position,transform.rotation);
 
            	anim.Stop();

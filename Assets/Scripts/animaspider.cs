@@ -76,17 +76,17 @@ public class animaspider : MonoBehaviour {
 			GetComponent<AudioSource>().PlayOneShot(Pisado);
 	
 			GetComponent<CapsuleCollider>().enabled = false;
-			GameObject trails = (GameObject)Instantiate(Mancha,transform.position,transform.rotation);
+			GameObject mancha = (GameObject)Instantiate(Mancha,transform.position,transform.rotation);
 			Instantiate(Salpica,transform.position,transform.rotation);
-			trails.transform.Rotate(0f,Random.Range(160,220),0f);
-			trails.transform.Translate(0f,0.05f,0f);
+			mancha.transform.Rotate(0f,Random.Range(160,220),0f);
+			mancha.transform.Translate(0f,0.05f,0f);
 			// Net effect is x and z at 0.91 of the current scale (0.7 × 1.3), with y flattened to
 			// 0.3.
-			Vector3 posi = transform.localScale;
-			posi*=0.7f;
-			posi*=1.3f;
-			posi.y = 0.3f;
-			transform.localScale = posi;
+			Vector3 escala = transform.localScale;
+			escala*=0.7f;
+			escala*=1.3f;
+			escala.y = 0.3f;
+			transform.localScale = escala;
 
 			if((Cartel)) {
 				Cartel.SetActive(false);

@@ -20,9 +20,9 @@ public class experience : MonoBehaviour
 	{
 		if (target != null)
 		{
-			Vector3 vector = target.transform.position - transform.position;
-			vector = vector.normalized;
-			GetComponent<Rigidbody>().AddForce(vector * 5000f * Time.deltaTime);
+			Vector3 direction = target.transform.position - transform.position;
+			direction = direction.normalized;
+			GetComponent<Rigidbody>().AddForce(direction * 5000f * Time.deltaTime);
 		}
 		// Muerto makes sure points and the beep are given only once, even during the two seconds
 		// before destruction.

@@ -214,7 +214,7 @@ public class manager : MonoBehaviour {
 	/// Losing a life slows spawning by 0.15 s once the interval is under 0.7 s. Below 3 lives, it
 	/// caps live creatures at 8.
 	/// </summary>
-	public void QuitaVida(int pts){
+	public void QuitaVida(int vidas){
 		if(Final)
 		{
 			return;
@@ -261,7 +261,7 @@ public class manager : MonoBehaviour {
 			PlayerPrefs.SetInt("Puntos",puntos);
 			PointsTxt.text = "Points: "+puntos.ToString();
 			// Saca el completo de Admob
-			GameObject.Find("GooglePlay").GetComponent("MainGui").SendMessage("SubePuntosSpider",(object)puntos);
+			GameObject.Find("GooglePlay").GetComponent("MainGui").SendMessage("SubePuntosSpider",puntos);
 			GameObject.Find("publicidadadmob").GetComponent("Menu").SendMessage("MuestraCompleto");
 		}
 	}
